@@ -33,6 +33,22 @@ namespace Tools
 			Marshal.FreeHGlobal(P) ;
 			return Buff;
 		}
+
+		/// <summary>
+		/// Builds a marshalable struct from the start of the raw bytes, the reverse of PacketToData.
+		/// </summary>
+		public static T DataToPacket<T>( byte[] data )
+		{
+			GCHandle Handle = GCHandle.Alloc( data, GCHandleType.Pinned );
+			try
+			{
+				return (T)Marshal.PtrToStructure( Handle.AddrOfPinnedObject(), typeof(T) );
+			}
+			finally
+			{
+				Handle.Free();
+			}
+		}
 	}
 
 	/// <summary>
