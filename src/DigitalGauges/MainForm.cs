@@ -231,7 +231,7 @@ namespace DigitalGauges
                 visibleState = false; // not in game
             }
 
-            if ((packet.Flags & IS_STA_Flags.ISS_VIEW_SPECIAL) == 0)
+            if ((packet.Flags & IS_STA_Flags.ISS_VIEW_SPECIAL) != 0)
             {
                 visibleState = false;
             }
@@ -1668,7 +1668,7 @@ namespace DigitalGauges
             {
                 // Values are sent to the overlay only when visible and changed, which keeps the
                 // calls into the overlay library down.
-                if (gaugeState.speedVisible == true && packet.Speed != gaugeState.speed)
+                if (gaugeState.speedVisible == true && (int)packet.Speed != gaugeState.speed)
                 {
                     gaugeState.speed = (int)packet.Speed;
                     gfxOutput.SetSpeed((int)packet.Speed);
@@ -1705,7 +1705,7 @@ namespace DigitalGauges
                     }
                 }
 
-                if (gaugeState.rpmVisible == true && packet.RPM != (float)gaugeState.rpm)
+                if (gaugeState.rpmVisible == true && (int)packet.RPM != gaugeState.rpm)
                 {
                     gaugeState.rpm = (int)packet.RPM;
                     gfxOutput.SetRpm((int)packet.RPM);
