@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -39,20 +40,23 @@ namespace DigitalGauges.Tests
 
         /// <summary>
         /// settings: the elements of DigitalGauges.cfg beside app_version and lfs_path (the game
-        /// folder's LFS.exe), or null for no settings file at all.
+        /// folder's LFS.exe), a whole file when it starts with "!", or null for no file at all;
+        /// "{game}" in it stands for the game folder. prepare gets the game folder before the start.
         /// </summary>
-        public App(string settings = "", bool waitStart = true)
+        public App(string settings = "", Action<string> prepare = null, bool waitStart = true)
         {
             GameDir = Path.Combine(Path.GetTempPath(), "game" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(GameDir);
             foreach (string f in Directory.GetFiles(Path.Combine(Root, "stubs", "game")))
                 File.Copy(f, Path.Combine(GameDir, Path.GetFileName(f)));
+            if (prepare != null)
+                prepare(GameDir);
 
             File.Delete(CfgFile);
             File.Delete(PitlaneFile);
             if (settings != null)
-                File.WriteAllText(CfgFile, "<settings><app_version>1.0.0.0</app_version><lfs_path>" + GameDir + "/LFS.exe</lfs_path>"
-                    + settings + "</settings>");
+                File.WriteAllText(CfgFile, (settings.StartsWith("!") ? settings.Substring(1) : "<settings><app_version>1.0.0.0</app_version><lfs_path>{game}/LFS.exe</lfs_path>"
+                    + settings + "</settings>").Replace("{game}", GameDir));
 
             Game = new UdpClient(new IPEndPoint(IPAddress.Loopback, 29999));
             Game.Client.ReceiveTimeout = 5000;
@@ -145,13 +149,37 @@ namespace DigitalGauges.Tests
         /// </summary>
         public byte[] Expect(byte type, int subT = -1)
         {
+            return Until(type, subT).Last();
+        }
+
+        /// <summary>
+        /// The packets that the program sent to the game up to the next one of this type (and
+        /// subtype), that one last.
+        /// </summary>
+        public List<byte[]> Until(byte type, int subT = -1)
+        {
+            var got = new List<byte[]>();
             while (true)
             {
                 IPEndPoint from = null;
                 byte[] d = Game.Receive(ref from);
+                got.Add(d);
                 if (d[1] == type && (subT < 0 || d[3] == subT))
-                    return d;
+                    return got;
             }
+        }
+
+        public void Click(string button)
+        {
+            Ui(() => Get<Button>(button).PerformClick());
+        }
+
+        /// <summary>
+        /// Closes the message boxes that the window shows.
+        /// </summary>
+        public void CloseMessageBoxes()
+        {
+            Ui(() => Application.OpenForms.Cast<Form>().Where(f => f != Form).ToList().ForEach(f => f.Close()));
         }
 
         public void Send(byte[] packet, int port = 30011)
@@ -185,7 +213,7 @@ namespace DigitalGauges.Tests
 
         public void Close()
         {
-            if (ui.IsAlive)
+            if (ui.IsAlive && !Form.IsDisposed)
                 Ui(() => Form.Close());
             ui.Join(5000);
         }
