@@ -121,7 +121,7 @@ namespace DigitalGauges.Tests
 
         public object Get(string field)
         {
-            return Form.Invoke(new Func<object>(() => typeof(MainForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(Form)));
+            return Form.Invoke(new Func<object>(() => Field(field).GetValue(Form)));
         }
 
         public T Get<T>(string field)
@@ -131,7 +131,12 @@ namespace DigitalGauges.Tests
 
         public void Set(string field, object value)
         {
-            Ui(() => typeof(MainForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(Form, value));
+            Ui(() => Field(field).SetValue(Form, value));
+        }
+
+        static FieldInfo Field(string name)
+        {
+            return typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
         }
 
         public object Call(string method, params object[] args)
