@@ -37,11 +37,14 @@ namespace DigitalGauges.Tests
         [Fact]
         public void ASecondInstanceIsRefused()
         {
-            string other = Path.Combine(Path.GetTempPath(), "DigitalGauges");
-            File.Copy("/bin/sleep", other, true);
-            using (Process running = Process.Start(other, "30"))
+            // both started as the README starts the program, under the runtime named DigitalGauges
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DigitalGauges.exe");
+            string pitlane = Path.Combine(Path.GetDirectoryName(exe), "pitlane.cfg");
+            var info = new ProcessStartInfo(Path.Combine(App.Root, "stubs", "DigitalGauges"), exe) { UseShellExecute = false, RedirectStandardOutput = true };
+            File.Delete(pitlane);
+            using (Process running = Process.Start(info))
             {
-                var info = new ProcessStartInfo("mono", typeof(MainForm).Assembly.Location) { UseShellExecute = false, RedirectStandardOutput = true };
+                App.WaitFor(() => File.Exists(pitlane), 20000);
                 using (Process second = Process.Start(info))
                 {
                     bool exited = second.WaitForExit(20000);
@@ -51,7 +54,9 @@ namespace DigitalGauges.Tests
                     Assert.Contains("Only one instance of program is allowed", second.StandardOutput.ReadToEnd());
                 }
                 running.Kill();
+                running.WaitForExit();
             }
+            File.Delete(pitlane);
         }
 
         [Fact]
@@ -236,11 +241,12 @@ namespace DigitalGauges.Tests
         [Fact]
         public void ProgramsAreAddedMovedRemovedAndTheEnabledOnesStartOnLaunch()
         {
-            string settings = "<programs id=\"start.sh\"><path>{game}/start.sh</path><params>{game}/started</params><wnd_state>Normal</wnd_state><enabled>1</enabled></programs>"
+            string settings = "<programs id=\"min.sh\"><path>{game}/min.sh</path><params>{game}/min</params><wnd_state>Minimized</wnd_state><enabled>1</enabled></programs>"
+                + "<programs id=\"start.sh\"><path>{game}/start.sh</path><params>{game}/started</params><wnd_state>Normal</wnd_state><enabled>1</enabled></programs>"
                 + "<programs id=\"off.sh\"><path>{game}/off.sh</path><params>{game}/off</params><wnd_state>Normal</wnd_state><enabled>0</enabled></programs>";
             Action<string> scripts = dir =>
             {
-                foreach (string name in new[] { "start.sh", "off.sh" })
+                foreach (string name in new[] { "min.sh", "start.sh", "off.sh" })
                 {
                     File.WriteAllText(dir + "/" + name, "#!/bin/sh\ntouch \"$1\"\n");
                     Process.Start("chmod", "+x " + dir + "/" + name).WaitForExit();
@@ -249,6 +255,8 @@ namespace DigitalGauges.Tests
             using (var app = new App(settings, scripts))
             {
                 App.WaitFor(() => File.Exists(app.GameDir + "/started"));
+                Assert.True(File.Exists(app.GameDir + "/min"));
+                Assert.Contains("user32: PostMessage 0x0 274 61472 0", app.Out);
                 Assert.False(File.Exists(app.GameDir + "/off"));
 
                 var list = app.Get<ListView>("lvPrograms");
@@ -257,15 +265,15 @@ namespace DigitalGauges.Tests
                 app.Ui(() => app.Get<TextBox>("tbProgramParameters").Text = "-v");
                 app.Ui(() => app.Get<Button>("btnProgramAdd").Enabled = true);
                 app.Click("btnProgramAdd");
-                Assert.Equal("tool.sh", list.Items[2].Text);
-                Assert.Equal("-v", list.Items[2].SubItems[1].Text);
+                Assert.Equal("tool.sh", list.Items[3].Text);
+                Assert.Equal("-v", list.Items[3].SubItems[1].Text);
 
-                app.Ui(() => list.Items[2].Selected = true);
+                app.Ui(() => list.Items[3].Selected = true);
                 app.Click("btnProgramMoveUp");
-                Assert.Equal("tool.sh", list.Items[1].Text);
-                app.Ui(() => list.Items[1].Selected = true);
+                Assert.Equal("tool.sh", list.Items[2].Text);
+                app.Ui(() => list.Items[2].Selected = true);
                 app.Click("btnProgramRemove");
-                Assert.Equal(new[] { "start.sh", "off.sh" }, new[] { list.Items[0].Text, list.Items[1].Text });
+                Assert.Equal(new[] { "min.sh", "start.sh", "off.sh" }, new[] { list.Items[0].Text, list.Items[1].Text, list.Items[2].Text });
                 Assert.True(app.Get<Button>("btnSave").Enabled);
             }
         }
