@@ -89,10 +89,10 @@ namespace InSim
                 sock = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 IPEndPoint localAddr = new IPEndPoint(IPAddress.Any, recvPort);
                 sock.Bind(localAddr);
-                // Receiving is started before connected is set; the flag is set right after, so an
-                // early callback could see it still false and stop the loop.
-                StartReceive();
+                // connected is set before receiving starts, so an early callback does not take
+                // itself for one after Close and stop the loop.
                 connected = true;
+                StartReceive();
 
                 Tools.Log.Trace(string.Format("InsimReader: {0} - OK", recvPort));
             }
@@ -110,11 +110,16 @@ namespace InSim
             {
                 connected = false;
                 sock.Shutdown(SocketShutdown.Both);
-                sock.Close();
             }
             catch (Exception e)
             {
                 Tools.Log.Error(e.ToString());
+            }
+            finally
+            {
+                // Shutdown throws on the unconnected UDP socket; it is closed all the same, so
+                // its port is freed.
+                sock.Close();
             }
         }
 
@@ -160,10 +165,13 @@ namespace InSim
             catch (SocketException e)
             {
                 Tools.Log.Error(e.ToString());
+                StartReceive();
             }
             catch (Exception e)
             {
+                // A throwing event handler does not end the loop either.
                 Tools.Log.Error(e.ToString());
+                StartReceive();
             }
         }
 

@@ -33,8 +33,8 @@ namespace OutGauge
                 sock = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
                 System.Net.IPEndPoint localAddr = new System.Net.IPEndPoint(System.Net.IPAddress.Any, recvPort);
                 sock.Bind(localAddr);
-                StartReceive();
                 connected = true;
+                StartReceive();
 
                 Tools.Log.Trace("OutGaugeReader OK");
             }
@@ -50,11 +50,15 @@ namespace OutGauge
             {
                 connected = false;
                 sock.Shutdown(System.Net.Sockets.SocketShutdown.Both);
-                sock.Close();
             }
             catch (Exception e)
             {
                 Tools.Log.Error(e.ToString());
+            }
+            finally
+            {
+                // Shutdown throws on the unconnected UDP socket; it is closed all the same.
+                sock.Close();
             }
         }
 
@@ -95,10 +99,12 @@ namespace OutGauge
             catch (System.Net.Sockets.SocketException e)
             {
                 Tools.Log.Error(e.ToString());
+                StartReceive();
             }
             catch (Exception e)
             {
                 Tools.Log.Error(e.ToString());
+                StartReceive();
             }
         }
 

@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using System.Xml.XPath;
 using System.Collections;
+using System.Security;
 using System.Text;
 
 namespace Tools
@@ -127,12 +128,12 @@ namespace Tools
 
 		public XmlConfig( string path )
 		{
-			// Every occurrence of the last dot-separated part is replaced, not only the extension,
-			// e.g. "cfg.exe" becomes "cfg.cfg".
+			// Only the last dot-separated part, the extension, is replaced, e.g. "cfg.exe" becomes
+			// "cfg.cfg".
 			string[] subs = path.Split( '.' );
 			string ending = subs[subs.Length-1];
 
-			fileName = path.Replace( ending, "cfg" );
+			fileName = path.Remove( path.Length - ending.Length ) + "cfg";
 		}
 
 		public void Write( string section, string value )
@@ -212,9 +213,9 @@ namespace Tools
 				if( node.FirstChild == null )
 					return string.Empty;
 
-				// Only the first child's value is returned, so an element holding child elements
-				// yields null here.
-				return node.FirstChild.Value;
+				// Only the first child's value is returned; an element holding child elements
+				// has none, and reads as empty.
+				return node.FirstChild.Value ?? string.Empty;
 			}
 			catch
 			{
@@ -253,13 +254,15 @@ namespace Tools
 		/// </summary>
 		public void Save()
 		{
+			// Nothing loaded or written: the file is left as it is rather than emptied.
+			if( xml == null )
+				return;
+
 			XmlTextWriter xw = new XmlTextWriter( fileName, Encoding.UTF8 );
 			xw.Formatting = Formatting.Indented;
 
 			try
 			{
-				// Throws before this try if Load failed and nothing was written, as xml is then
-				// null.
 				xml.Save( xw );
 			}
 			catch {}
@@ -287,9 +290,9 @@ namespace Tools
 				XmlNode oldNode;
 
 				XmlElement root = xml.DocumentElement; 
-				// The id is spliced into the XPath unquoted, so an id containing an apostrophe
-				// breaks the query.
-				oldNode = root.SelectSingleNode( "descendant::" + section + "[@id='" + id + "']" );
+				// The id is spliced into the XPath in double quotes, which a file name, and so a
+				// program's id, cannot hold.
+				oldNode = root.SelectSingleNode( "descendant::" + section + "[@id=\"" + id + "\"]" );
 
 				// recreate it
 				XmlElement newNode = xml.CreateElement( section );
@@ -298,7 +301,7 @@ namespace Tools
 				newNode.SetAttribute( "id", id );
 
 				foreach( DictionaryEntry item in sl )
-					newNode.InnerXml += "<" + item.Key + ">" + item.Value + "</" + item.Key + ">";
+					newNode.InnerXml += "<" + item.Key + ">" + SecurityElement.Escape( Convert.ToString( item.Value ) ) + "</" + item.Key + ">";
 
 				// Keeps one element per section and id; an existing one is replaced in place,
 				// keeping its position.

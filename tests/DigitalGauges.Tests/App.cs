@@ -23,7 +23,7 @@ namespace DigitalGauges.Tests
         public static readonly string Root = FindRoot();
         public static readonly string ExeDir = Path.GetDirectoryName(Application.ExecutablePath);
         // the settings file as Tools.XmlConfig names it from the executable's path
-        public static readonly string CfgFile = Application.ExecutablePath.Replace(Application.ExecutablePath.Split('.').Last(), "cfg");
+        public static readonly string CfgFile = Path.ChangeExtension(Application.ExecutablePath, "cfg");
         public static readonly string PitlaneFile = Path.Combine(ExeDir, "pitlane.cfg");
 
         public readonly string GameDir;

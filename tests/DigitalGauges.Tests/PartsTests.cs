@@ -21,6 +21,26 @@ namespace DigitalGauges.Tests
                 c.Send(data, data.Length, new IPEndPoint(IPAddress.Loopback, port));
         }
 
+        /// <summary>
+        /// Whether a socket that shares its port with no other can bind the port: a reader's
+        /// socket left open holds it.
+        /// </summary>
+        static bool PortFree(int port)
+        {
+            using (var s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp) { ExclusiveAddressUse = true })
+            {
+                try
+                {
+                    s.Bind(new IPEndPoint(IPAddress.Any, port));
+                    return true;
+                }
+                catch (SocketException)
+                {
+                    return false;
+                }
+            }
+        }
+
         static T Await<T>(Action<Action<T>> subscribe, byte[] data, int port = 31500)
         {
             T got = default(T);
@@ -95,7 +115,8 @@ namespace DigitalGauges.Tests
                 int keepAlives = 0, gauges = 0, sims = 0;
                 r.KeepAliveEvent += p => keepAlives++;
                 r.OutGaugeEvent += p => gauges++;
-                r.OutSimEvent += p => sims++;
+                // a handler's fault stops no later event
+                r.OutSimEvent += p => { sims++; throw new InvalidOperationException(); };
                 SendTo(31500, Packets.Tiny((byte)TINY.TINY_SST));
                 SendTo(31500, Packets.OutGauge("XRT", 1, 1, 1, 0, 0, 96));
                 SendTo(31500, new byte[64]);
@@ -111,6 +132,7 @@ namespace DigitalGauges.Tests
             {
                 r.Close();
             }
+            Assert.True(PortFree(31500));
         }
 
         [Fact]
@@ -160,7 +182,7 @@ namespace DigitalGauges.Tests
             try
             {
                 var cars = new System.Collections.Concurrent.ConcurrentQueue<string>();
-                r.OutGaugeEvent += p => cars.Enqueue(p.Car);
+                r.OutGaugeEvent += p => { cars.Enqueue(p.Car); if (p.Car == "XRT") throw new InvalidOperationException(); };
                 SendTo(31502, new byte[64]);
                 SendTo(31502, Packets.OutGauge("FXO", 1, 1, 1, 0, 0, 100));
                 SendTo(31502, Packets.OutGauge("XRT", 1, 1, 1, 0, 0));
@@ -173,6 +195,7 @@ namespace DigitalGauges.Tests
             {
                 r.Close();
             }
+            Assert.True(PortFree(31502));
         }
 
         [Fact]
@@ -185,6 +208,7 @@ namespace DigitalGauges.Tests
             cfg.WriteMultiple("gauges", "XRT", new SortedList { { "speed_x", "47" } });
             cfg.WriteMultiple("gauges", "FXO", new SortedList { { "speed_x", "10" } });
             cfg.WriteMultiple("gauges", "XRT", new SortedList { { "speed_x", "50" }, { "gear_x", "1" } });
+            cfg.WriteMultiple("programs", "Bob's.exe", new SortedList { { "path", @"C:\Tom & Jerry\<1>.exe" } });
             cfg.Save();
 
             var read = new XmlConfig(file);
@@ -199,6 +223,8 @@ namespace DigitalGauges.Tests
             Assert.Equal("10", read.ReadMultiple("gauges", ref id)["speed_x"]);
             Assert.Equal("FXO", id);
             Assert.Null(read.ReadMultiple("gauges", ref id));
+            Assert.Equal(@"C:\Tom & Jerry\<1>.exe", read.ReadMultiple("programs", ref id)["path"]);
+            Assert.Equal("Bob's.exe", id);
             ArrayList all = read.ReadMultiple("gauges", new ArrayList { "gear_x" });
             Assert.Equal(2, all.Count);
             Assert.False(((SortedList)all[1]).ContainsKey("gear_x"));
@@ -214,12 +240,17 @@ namespace DigitalGauges.Tests
             Assert.Equal(5, missing.ReadInt("port", 5));
             Assert.Null(missing.ReadMultiple("gauges", new ArrayList()));
 
-            File.WriteAllText(file, "<settings><port>abc</port><empty></empty></settings>");
+            string text = "<settings><port>abc</port><empty></empty><tracks><bl1>x</bl1></tracks></settings>";
+            File.WriteAllText(file, text);
             var bad = new XmlConfig(file);
             bad.Load();
             Assert.Equal(5, bad.ReadInt("port", 5));
             Assert.Equal("d", bad.ReadString("empty", "d"));
             Assert.Equal("d", bad.ReadString("none", "d"));
+            Assert.Equal("d", bad.ReadString("tracks", "d"));
+            // saved with nothing loaded or written, the file stays as it was
+            new XmlConfig(file).Save();
+            Assert.Equal(text, File.ReadAllText(file));
             File.Delete(file);
         }
 
