@@ -20,7 +20,7 @@ namespace DigitalGauges
         #region Static Members
         private const string appName = "Digital Speedo";
         [DllImport("user32.dll")]
-        public static extern int PostMessage(IntPtr hWnd, uint Msg, long wParam, long lParam);
+        public static extern int PostMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
         private const int WM_SYSCOMMAND = 0x0112;
         private const int SC_MINIMIZE = 0xF020;
         private const int SC_MAXIMIZE = 0xF030;
@@ -1938,8 +1938,9 @@ namespace DigitalGauges
             }
             else
             {
-                // An unknown car hides every gauge. This changes fields of whatever object
-                // currCarSettings refers to, which can be a stored car's own settings.
+                // An unknown car hides every gauge, on settings of its own, so a stored car's
+                // settings are left as they are.
+                currCarSettings = new GaugeSettings();
                 currCarSettings.speedVisibleType = CfgVisibleVal.NO;
                 currCarSettings.gearVisibleType = CfgVisibleVal.NO;
                 currCarSettings.ledVisibleType = CfgVisibleVal.NO;
@@ -2214,7 +2215,7 @@ namespace DigitalGauges
                     if (wndCmd != 0)
                     {
                         p.WaitForInputIdle();
-                        PostMessage(p.MainWindowHandle, WM_SYSCOMMAND, wndCmd, 0);
+                        PostMessage(p.MainWindowHandle, WM_SYSCOMMAND, (IntPtr)wndCmd, IntPtr.Zero);
                     }
                 }
             }

@@ -40,8 +40,9 @@ namespace LFS
             // Remove throws outside the try block.
             int index = currTrack.IndexOf('\0');
             string trackName = currTrack.ToLower().Remove(index, currTrack.Length - index);
-            // A trailing 'r' is dropped so both layouts of a track share one config entry.
-            trackName = (trackName[trackName.Length - 1] == 'r') ? trackName.Remove(trackName.Length - 1, 1) : trackName;
+            // A trailing 'r' is dropped so both layouts of a track share one config entry. An empty
+            // name (no track) finds no entry below.
+            trackName = (trackName.Length > 0 && trackName[trackName.Length - 1] == 'r') ? trackName.Remove(trackName.Length - 1, 1) : trackName;
 
             string trackId = cfg.ReadString("tracks/" + trackName, string.Empty);
             if (trackId == string.Empty)

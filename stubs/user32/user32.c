@@ -7,9 +7,9 @@
  */
 #include <stdio.h>
 
-int PostMessage(void *hWnd, unsigned int msg, long long wParam, long long lParam)
+int PostMessage(void *hWnd, unsigned int msg, long wParam, long lParam)
 {
-    printf("user32: PostMessage 0x%lx %u %lld %lld\n", (unsigned long)hWnd, msg, wParam, lParam);
+    printf("user32: PostMessage 0x%lx %u %ld %ld\n", (unsigned long)hWnd, msg, wParam, lParam);
     fflush(stdout);
     return 1;
 }

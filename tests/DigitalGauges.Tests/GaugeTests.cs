@@ -37,12 +37,13 @@ namespace DigitalGauges.Tests
         [InlineData(1 | 16, 1)]
         [InlineData(1 | 32768, 1)]
         [InlineData(1, 0)]
-        public void TheGaugesHideOutsideARunningRaceInGame(int flags, byte raceInProg)
+        [InlineData(1 | 4, 1, "")]
+        public void TheGaugesHideOutsideARunningRaceInGame(int flags, byte raceInProg, string track = "BL1")
         {
             using (var app = new App())
             {
                 app.Drive();
-                app.Send(Packets.Sta(flags, 1, raceInProg));
+                app.Send(Packets.Sta(flags, 1, raceInProg, track));
                 App.WaitFor(() => !app.State.gearVisible);
                 Assert.False(app.State.speedVisible || app.State.ledVisible);
                 app.WaitOut("d3d8: SetSpeed 0\nd3d8: SetSpeedVisible 0\nd3d8: SetGear 1\nd3d8: SetGearVisible 0\nd3d8: SetLed 0\nd3d8: SetLedVisible 0\n");
@@ -134,6 +135,7 @@ namespace DigitalGauges.Tests
                 App.WaitFor(() => app.Get<GaugeSettings>("currCarSettings").gearVisibleType == CfgVisibleVal.NO);
                 var s = app.Get<GaugeSettings>("currCarSettings");
                 Assert.Equal(new[] { CfgVisibleVal.NO, CfgVisibleVal.NO, CfgVisibleVal.NO }, new[] { s.speedVisibleType, s.ledVisibleType, s.rpmVisibleType });
+                Assert.Equal(CfgVisibleVal.YES, ((GaugeSettings)app.Get<SortedList>("customSettings")["FXO"]).gearVisibleType);
                 app.Send(Packets.Sta(1, 1, 1));
                 app.Send(Packets.Tiny(0));
                 app.Expect(3, 0);
