@@ -402,9 +402,9 @@ namespace DigitalGauges
 
         private void isReader_PlayerJoinEvent(IS_NPL packet)
         {
-            // Records the PLID of a join packet without the NPL_LOCAL or NPL_MODEDITOR flag;
+            // Records the PLID of a join packet without the REMOTE or AI flag;
             // specHide compares the viewed PLID against it.
-            if ((packet.PType & IS_NPL_PType.NPL_LOCAL) == 0 && (packet.PType & IS_NPL_PType.NPL_MODEDITOR) == 0)
+            if ((packet.PType & PTYPE.REMOTE) == 0 && (packet.PType & PTYPE.AI) == 0)
             {
                 playerPLID = packet.PLID;
             }

@@ -22,16 +22,6 @@ namespace InSim.Structs
         public const int ISS_SPECTATE = 65536;
     }
 
-    /// <summary>
-    /// PType bits of a player who does not drive on this computer's own seat: a remote player or
-    /// an AI driver.
-    /// </summary>
-    public static class IS_NPL_PType
-    {
-        public const PTYPE NPL_LOCAL = PTYPE.REMOTE;
-        public const PTYPE NPL_MODEDITOR = PTYPE.AI;
-    }
-
     public static class IS_ISI_Flags
     {
         public const ushort ISF_MCI = (ushort)ISF.ISF_MCI;
