@@ -1287,32 +1287,32 @@ namespace DigitalGauges
                 cbClosePrograms.Checked = closePrograms = false;
                 cbWindowState.SelectedIndex = 1;
 
-                string[] gauges = new string[] { "BF1", "FBM", "FO8", "FOX", "FXO", "FXR", "FZ5", "FZR", "LX4", "LX6",
-                                                 "MRT", "RAC", "RB4", "UF1", "UFR", "XFG", "XFR", "XRG", "XRR", "XRT" };
+                string[] cars = new string[] { "BF1", "FBM", "FO8", "FOX", "FXO", "FXR", "FZ5", "FZR", "LX4", "LX6",
+                                               "MRT", "RAC", "RB4", "UF1", "UFR", "XFG", "XFR", "XRG", "XRR", "XRT" };
 
-                foreach (string gauge in gauges)
+                foreach (string car in cars)
                 {
                     var gs = new GaugeSettings();
-                    gs.speedVisibleType = 0;
+                    gs.speedVisibleType = CfgVisibleVal.YES;
                     gs.speedPosSize.x = 47;
                     gs.speedPosSize.y = 770;
                     gs.speedPosSize.size = 35;
-                    gs.gearVisibleType = 0;
+                    gs.gearVisibleType = CfgVisibleVal.YES;
                     gs.gearPosSize.x = 138;
                     gs.gearPosSize.y = 767;
                     gs.gearPosSize.size = 50;
-                    gs.ledVisibleType = 0;
+                    gs.ledVisibleType = CfgVisibleVal.YES;
                     gs.ledPosSize.x = 45;
                     gs.ledPosSize.y = 815;
                     gs.ledPosSize.size = 65;
 
-                    gs.rpmVisibleType = 1;
+                    gs.rpmVisibleType = CfgVisibleVal.NO;
                     gs.rpmPosSize.x = 80;
                     gs.rpmPosSize.y = 815;
                     gs.rpmPosSize.size = 30;
 
-                    customSettings.Add(gauge, gs);
-                    lbCars.Items.Add(gauge);
+                    customSettings.Add(car, gs);
+                    lbCars.Items.Add(car);
                 }
             }
             catch (Exception ex)
@@ -1368,8 +1368,8 @@ namespace DigitalGauges
                 string ports = xmlCfg.ReadString("og_ports", string.Empty);
                 // Ports are stored as "30000;30001;". The trailing separator leaves an empty last
                 // piece, which is skipped.
-                string[] spo = ports.Split(new char[] { ';' });
-                foreach (string port in spo)
+                string[] splitPorts = ports.Split(new char[] { ';' });
+                foreach (string port in splitPorts)
                 {
                     if (port.Length == 0)
                     {
@@ -1380,12 +1380,12 @@ namespace DigitalGauges
                 }
 
                 SortedList sl;
-                string str = string.Empty;
-                while ((sl = xmlCfg.ReadMultiple("programs", ref str)) != null)
+                string id = string.Empty;
+                while ((sl = xmlCfg.ReadMultiple("programs", ref id)) != null)
                 {
                     ListViewItem item = new ListViewItem();
                     item.Name = sl["path"].ToString();
-                    item.Text = str;
+                    item.Text = id;
                     item.Checked = Convert.ToBoolean(Int16.Parse(sl["enabled"].ToString()));
                     item.SubItems.Add(sl["params"].ToString());
                     // Entries without wnd_state fall back to Normal.
@@ -1401,7 +1401,7 @@ namespace DigitalGauges
                     lvPrograms.Items.Add(item);
                 }
 
-                while ((sl = xmlCfg.ReadMultiple("gauges", ref str)) != null)
+                while ((sl = xmlCfg.ReadMultiple("gauges", ref id)) != null)
                 {
                     GaugeSettings gs = new GaugeSettings();
                     gs.speedVisibleType = Int32.Parse(sl["speed_visible"].ToString());
@@ -1423,14 +1423,14 @@ namespace DigitalGauges
 
                     // Saved cars override the built-in defaults; unknown car names are added to
                     // the list.
-                    if (customSettings.ContainsKey(str) == true)
+                    if (customSettings.ContainsKey(id) == true)
                     {
-                        customSettings[str] = gs;
+                        customSettings[id] = gs;
                     }
                     else
                     {
-                        customSettings.Add(str, gs);
-                        lbCars.Items.Add(str);
+                        customSettings.Add(id, gs);
+                        lbCars.Items.Add(id);
                     }
                 }
             }
