@@ -1278,9 +1278,8 @@ namespace DigitalGauges
 
                 cbSpecHide.Checked = specHide = false;
 
-                // The assignment inside the parentheses sets customColor to false; its negation
-                // checks the game-colour button.
-                rbColorLfs.Checked = !(customColor = false);
+                customColor = false;
+                rbColorLfs.Checked = true;
                 rbOgDirect.Checked = ogDirect = true;
                 cbOgAutoCfg.Checked = ogAutoCfg = true;
                 cbAutoClose.Checked = autoClose = false;
@@ -1733,7 +1732,7 @@ namespace DigitalGauges
             int g = Int32.Parse(color.Substring(2, 2), NumberStyles.HexNumber);
             int b = Int32.Parse(color.Substring(4, 2), NumberStyles.HexNumber);
 
-            return Color.FromArgb((byte)r, (byte)g, (byte)b);
+            return Color.FromArgb(r, g, b);
         }
 
         private void SetDigitsColor(string color, bool updatePanel)
@@ -1749,7 +1748,7 @@ namespace DigitalGauges
             int b = Int32.Parse(color.Substring(4, 2), NumberStyles.HexNumber);
             if (updatePanel == true)
             {
-                pnlColor.BackColor = Color.FromArgb((byte)r, (byte)g, (byte)b);
+                pnlColor.BackColor = Color.FromArgb(r, g, b);
             }
 
             if (gfxOutput != null && gfxOutput.LibraryLoaded)
@@ -1906,8 +1905,6 @@ namespace DigitalGauges
 
         private void SetSettings(string car)
         {
-            MethodInvoker delegateGuiUpdate = null;
-
             // Every gauge is hidden when the car changes. The next state packet shows them again
             // with the new car's positions, since the visible flags are now false.
             if (gfxOutput.LibraryLoaded)
@@ -1927,14 +1924,10 @@ namespace DigitalGauges
                 currCarSettings = customSettings[car] as GaugeSettings;
                 // Runs on the network thread, so the car list is selected through Invoke; the
                 // selection handler then loads that car's values into the controls.
-                if (delegateGuiUpdate == null)
-                {
-                    delegateGuiUpdate = delegate()
+                Invoke(new MethodInvoker(() =>
                     {
                         lbCars.SelectedIndex = lbCars.FindStringExact(car);
-                    };
-                }
-                Invoke(delegateGuiUpdate);
+                    }));
             }
             else
             {

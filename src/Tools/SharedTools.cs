@@ -23,14 +23,10 @@ namespace Tools
 
 			byte[] Buff = new byte[Size];
 
-			// The handle only wraps the pointer value; the unmanaged block needs no pinning, so
-			// Free below only releases the handle.
-			GCHandle Handle = GCHandle.Alloc(P);
 			// false because the block is freshly allocated and holds no earlier structure to
 			// destroy.
 			Marshal.StructureToPtr(SourceStruct, P, false);
 			Marshal.Copy(P, Buff, 0, Size);
-			Handle.Free();
 			Marshal.FreeHGlobal(P) ;
 			return Buff;
 		}
@@ -98,10 +94,10 @@ namespace Tools
 				items[index] = true;
 
 			// With offset 10 the last valid id is 240, reached at slot 230; slot 231 throws.
-			if( index + (Int32)offset > max )
+			if( index + offset > max )
 				throw new Exception( "BtnIds: index out of range (240 max)" );
 
-			return (byte)( index + (Int32)offset );
+			return (byte)( index + offset );
 		}
 
 		/// <summary>
